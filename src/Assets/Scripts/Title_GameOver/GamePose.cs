@@ -158,6 +158,7 @@ public class GamePose : MonoBehaviour
         if (sdsa == true)
         {
             ConType1 = true;
+            ConType2 = false;
         }
     }
     public void SSSSSS2(bool sdsa)
@@ -165,6 +166,7 @@ public class GamePose : MonoBehaviour
         if (sdsa == true)
         {
             ConType2 = true;
+            ConType1 = false;
         }
     }
 }
