@@ -65,6 +65,11 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            if (reload)
+            {
+                reload = false;
+                Load(builder);
+            }
             time += Time.deltaTime;
             var live = Objects;
             foreach (var m in Behaviours(live))
@@ -85,11 +90,6 @@ namespace UnityEngine
                 Kill(due.obj);
             }
             pressed.Clear();
-            if (reload)
-            {
-                reload = false;
-                Load(builder);
-            }
         }
 
         public static bool Shown(GameObject g) =>

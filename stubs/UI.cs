@@ -101,7 +101,7 @@ namespace UnityEngine.SceneManagement
 {
     public static class SceneManager
     {
-        // There is one scene: the one the start's builder makes. It is built again at the frame's end.
+        // There is one scene: the one the start's builder makes. It is built again as the next frame begins.
         public static void LoadScene(int sceneBuildIndex) => Host.reload = true;
     }
 }
