@@ -92,7 +92,7 @@ namespace UnityEngine
             pressed.Clear();
         }
 
-        public static bool Shown(GameObject g) =>
+        internal static bool Shown(GameObject g) =>
             !g.destroyed && !g.template && g.active && (g.transform.parent == null || Shown(g.transform.parent.gameObject));
 
         static List<MonoBehaviour> Behaviours(List<GameObject> objects) => objects.SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList();
