@@ -19,8 +19,8 @@ public static class Program
         while (!Host.QuitRequested && (line = Console.ReadLine()) != null)
         {
             try { Command(line); }
+            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException || e is ArgumentOutOfRangeException) { Console.WriteLine("? " + Usage); }
             catch (ArgumentException e) { Console.WriteLine(e.Message); }
-            catch (Exception e) when (e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("? " + Usage); }
             catch (Exception e) { Console.Error.WriteLine(e); }
             if (!Host.QuitRequested) Console.WriteLine(Screen());
         }
