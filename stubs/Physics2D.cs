@@ -48,12 +48,14 @@ namespace UnityEngine
             }
 
             var now = new HashSet<(Collider2D, Collider2D)>();
+            var rects = boxes.Select(Rect).ToList();
             for (int i = 0; i < boxes.Count; i++)
                 for (int j = i + 1; j < boxes.Count; j++)
                 {
                     GameObject a = boxes[i].gameObject, b = boxes[j].gameObject;
-                    var (dx, dy) = Overlap(Rect(boxes[i]), Rect(boxes[j]));
-                    if (a != b && a.layer == b.layer && dx > -0.01f && dy > -0.01f) now.Add((boxes[i], boxes[j]));
+                    if (a == b || a.layer != b.layer) continue;
+                    var (dx, dy) = Overlap(rects[i], rects[j]);
+                    if (dx > -0.01f && dy > -0.01f) now.Add((boxes[i], boxes[j]));
                 }
             foreach (var (a, b) in touching.Where(p => !now.Contains(p)).ToList())
                 if (a.isTrigger || b.isTrigger)
