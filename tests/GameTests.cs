@@ -251,6 +251,10 @@ public class GameTests : IDisposable
         for (int i = 0; i < 70 && Player.HP == 3; i++) Do("wait 1");
         Assert.Equal(2, Player.HP);
         Assert.Equal(0, Count<ENegyBullet>());
+        // Without a switch it fires all the time, its bullets at its own depth: z 0 outside the shadow.
+        Host.Objects.Select(g => g.GetComponent<ShooterProgram>()).First(s => s != null).IsSwiched = false;
+        for (int i = 0; i < 70 && Count<ENegyBullet>() == 0; i++) Do("wait 1");
+        Assert.Equal(0, Host.Objects.First(g => g.GetComponent<ENegyBullet>() != null).transform.position.z);
     }
 
     [Fact]

@@ -121,7 +121,7 @@ public class ShooterProgram : MonoBehaviour
                 ShootTimer += Time.deltaTime;
                 if (ShootTimer >= FIRETime)
                 {
-                    if (GameWatcher.I.isShadow)
+                    if (!GameWatcher.I.isShadow)
                     {
                         Quaternion Qua1 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
                         Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 0), Qua1);
