@@ -42,13 +42,11 @@ public class ShooterProgram : MonoBehaviour
                     {
                         if (GameWatcher.I.isShadow)
                         {
-                            Quaternion Qua1 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
-                            Instantiate(S_Bullet, new Vector3(transform.position.x, transform.position.y, 0), Qua1);
+                            Instantiate(S_Bullet, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.Euler(0, 0, transform.localEulerAngles.z));
                         }
                         else
                         {
-                            Quaternion Qua2 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
-                            Instantiate(S_Bullet, new Vector3(transform.position.x, transform.position.y, 2), Qua2);
+                            Instantiate(S_Bullet, new Vector3(transform.position.x, transform.position.y, 2), Quaternion.Euler(0, 0, transform.localEulerAngles.z));
                         }
                         ShootTimer = 0;
                     }
@@ -65,13 +63,11 @@ public class ShooterProgram : MonoBehaviour
                 {
                     if (GameWatcher.I.isShadow)
                     {
-                        Quaternion Qua1 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
-                        Instantiate(S_Bullet, new Vector3(transform.position.x, transform.position.y, 0), Qua1);
+                        Instantiate(S_Bullet, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.Euler(0, 0, transform.localEulerAngles.z));
                     }
                     else
                     {
-                        Quaternion Qua2 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
-                        Instantiate(S_Bullet, new Vector3(transform.position.x, transform.position.y, 2), Qua2);
+                        Instantiate(S_Bullet, new Vector3(transform.position.x, transform.position.y, 2), Quaternion.Euler(0, 0, transform.localEulerAngles.z));
                     }
                     ShootTimer = 0;
                 }
@@ -100,13 +96,11 @@ public class ShooterProgram : MonoBehaviour
                     {
                         if (!GameWatcher.I.isShadow)
                         {
-                            Quaternion Qua1 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
-                            Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 0), Qua1);
+                            Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.Euler(0, 0, transform.localEulerAngles.z));
                         }
                         else
                         {
-                            Quaternion Qua2 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
-                            Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 2), Qua2);
+                            Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 2), Quaternion.Euler(0, 0, transform.localEulerAngles.z));
                         }
                         ShootTimer = 0;
                     }
@@ -123,13 +117,11 @@ public class ShooterProgram : MonoBehaviour
                 {
                     if (!GameWatcher.I.isShadow)
                     {
-                        Quaternion Qua1 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
-                        Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 0), Qua1);
+                        Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 0), Quaternion.Euler(0, 0, transform.localEulerAngles.z));
                     }
                     else
                     {
-                        Quaternion Qua2 = Quaternion.Euler(0, 0, transform.localEulerAngles.z);
-                        Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 2), Qua2);
+                        Instantiate(Bullet, new Vector3(transform.position.x, transform.position.y, 2), Quaternion.Euler(0, 0, transform.localEulerAngles.z));
                     }
                     ShootTimer = 0;
                 }
