@@ -153,17 +153,17 @@ public class GamePose : MonoBehaviour
         }
     }
 
-    public void SSSSSS(bool sdsa)
+    public void SSSSSS(bool isOn)
     {
-        if (sdsa == true)
+        if (isOn == true)
         {
             ConType1 = true;
             ConType2 = false;
         }
     }
-    public void SSSSSS2(bool sdsa)
+    public void SSSSSS2(bool isOn)
     {
-        if (sdsa == true)
+        if (isOn == true)
         {
             ConType2 = true;
             ConType1 = false;
