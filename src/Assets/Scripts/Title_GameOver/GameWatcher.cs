@@ -173,9 +173,9 @@ public class GameWatcher : MonoBehaviour
                 if (E_timer >= 0.15f && EffectCount <= 45)
                 {
 
-                    int as4 = Random.Range(0, 2);
+                    int whichEffect = Random.Range(0, 2);
 
-                    if (as4 >= 1)
+                    if (whichEffect >= 1)
                     {
                         Instantiate(Effect1, new Vector3(0f, 0f, 0f), Quaternion.identity);
                     }
