@@ -326,16 +326,16 @@ public class GameTests : IDisposable
         Assert.DoesNotContain("GameStart", Buttons);
         Assert.Contains("SysButton[0]", Buttons);
         Do("slide SoundComporser[1] -20", "toggle ControlSet[1]", "click SysButton[2]");
-        Assert.Equal(2, GamePose.I.ssss);
+        Assert.Equal(2, GamePose.I.ConType);
         PlayerPrefs.SetFloat("Stage_Real_0", 5);
         Do("click SysButton[0]", "click Gamesetting2");
         Assert.Equal(1f, PlayerPrefs.GetFloat("Stage_Real_0", 1));
         Assert.Contains("GameStart", Buttons);
         Assert.DoesNotContain("SysButton[3]", Buttons);
         Restart();
-        Assert.Equal((-20f, 2), (GamePose.I.SoundComporser[1].value, GamePose.I.ssss));
+        Assert.Equal((-20f, 2), (GamePose.I.SoundComporser[1].value, GamePose.I.ConType));
         Do("click GameStart2", "click SysButton[1]", "wait 1");
-        Assert.Equal((0f, 1), (GamePose.I.SoundComporser[1].value, GamePose.I.ssss));
+        Assert.Equal((0f, 1), (GamePose.I.SoundComporser[1].value, GamePose.I.ConType));
         Do("click GameStart2", "click SysButton[3]");
         Assert.Contains("GameStart", Buttons);
     }
@@ -347,7 +347,7 @@ public class GameTests : IDisposable
         Do("hold escape 1", "toggle ControlSet[1]", "hold right 10");
         Assert.Equal(1f, X, 3);
         Do("toggle ControlSet[0]", "hold d 10");
-        Assert.Equal(1, GamePose.I.ssss);
+        Assert.Equal(1, GamePose.I.ConType);
         Assert.Equal(2f, X, 3);
     }
 

@@ -91,7 +91,7 @@ public class Playermove : MonoBehaviour
                     JumpingSpeed = 1.1f;
                     RealUp = 0;
                 }
-                if (GamePose.I.ssss == 1)
+                if (GamePose.I.ConType == 1)
                 {
                     if (Input.GetKey("a"))
                     {
@@ -153,7 +153,7 @@ public class Playermove : MonoBehaviour
                         TimeTime = 0;
                     }
                 }
-                if (GamePose.I.ssss == 2)
+                if (GamePose.I.ConType == 2)
                 {
                     if (Input.GetKey("left"))
                     {
@@ -223,7 +223,7 @@ public class Playermove : MonoBehaviour
                     JumpingSpeed -= 0.05f;
                     transform.Translate(0, RealUp, 0);
                 }
-                if (GamePose.I.ssss == 1)
+                if (GamePose.I.ConType == 1)
                 {
                     if (Input.GetKey("s") && CheckProgram.I.IsMaibotu == false && GameWatcher.I.TutrialPattarn >= 2)
                     {
@@ -252,7 +252,7 @@ public class Playermove : MonoBehaviour
                         intoShadow = 0;
                     }
                 }
-                if (GamePose.I.ssss == 2)
+                if (GamePose.I.ConType == 2)
                 {
                     if (Input.GetKey("down") && CheckProgram.I.IsMaibotu == false && GameWatcher.I.TutrialPattarn >= 2)
                     {

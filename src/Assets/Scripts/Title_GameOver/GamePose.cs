@@ -9,7 +9,7 @@ public class GamePose : MonoBehaviour
     public bool ConType1;
     public bool ConType2;
 
-    public int ssss;
+    public int ConType;
 
     private static GamePose _instance;
     public static GamePose I//Singleton
@@ -44,7 +44,7 @@ public class GamePose : MonoBehaviour
     void Start()
     {
         PosePanel.gameObject.SetActive(false);
-        ssss = PlayerPrefs.GetInt("Contype", 1);
+        ConType = PlayerPrefs.GetInt("Contype", 1);
 
 
         MasterVol = PlayerPrefs.GetFloat("MasterVol", 0f);
@@ -76,12 +76,12 @@ public class GamePose : MonoBehaviour
 
         if (ConType1 == true)
         {
-            ssss = 1;
+            ConType = 1;
         }
 
         if (ConType2 == true)
         {
-            ssss = 2;
+            ConType = 2;
         }
 
     }
@@ -110,7 +110,7 @@ public class GamePose : MonoBehaviour
 
         if (Selected == 3)
         {
-            PlayerPrefs.SetInt("Contype", ssss);
+            PlayerPrefs.SetInt("Contype", ConType);
             PlayerPrefs.Save();
         }
 
